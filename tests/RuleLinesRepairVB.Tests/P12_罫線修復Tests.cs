@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
+using System.Threading;
 using Microsoft.Office.Interop.Excel;
 using Xunit;
 
@@ -58,6 +60,30 @@ namespace RuleLinesRepairVB.Tests
 
             Assert.Equal(Same(4, "xlContinuous/xlThin"), Lines("B2:C3", Top));
             Assert.Equal(Same(6, "xlLineStyleNone/xlThin"), Lines("H10:I12", Top));
+        }
+
+        [Fact]
+        public void Escを押している間は走査を中断し_離せば修復する()
+        {
+            Line("B2:D2", Top, XlLineStyle.xlContinuous, XlBorderWeight.xlThin);
+            Line("B2:B599", Left, XlLineStyle.xlContinuous, XlBorderWeight.xlThin);
+            Line("B601:B1200", Left, XlLineStyle.xlContinuous, XlBorderWeight.xlThin);
+            Line("D2:D1200", XlBordersIndex.xlEdgeRight, XlLineStyle.xlContinuous, XlBorderWeight.xlThin);
+            xlApp.get_Range("A1:F1300").Select();
+            Process esc = Process.Start("xdotool", "keydown Escape sleep 3 keyup Escape");
+            Assert.True(SpinWait.SpinUntil(() => KeyPressClass.IsEscPressed, 5000));
+
+            ThisAddIn.罫線修復(xlApp);
+
+            Assert.Equal("xlLineStyleNone/xlThin", Lines("B600", Left));
+            Assert.Equal("中断した", xlApp.StatusBar);
+            Thread.Sleep(3500);
+            Assert.Equal(false, xlApp.StatusBar);
+            esc.WaitForExit();
+
+            ThisAddIn.罫線修復(xlApp);
+
+            Assert.Equal(Same(1199, "xlContinuous/xlThin"), Lines("B2:B1200", Left));
         }
 
         private void Line(string a1, XlBordersIndex index, XlLineStyle style, XlBorderWeight weight)
