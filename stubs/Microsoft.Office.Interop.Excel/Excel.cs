@@ -75,9 +75,15 @@ namespace Microsoft.Office.Interop.Excel
             return top < bottom && left < right ? new Range(this, top, left, bottom - top, right - left) : null;
         }
 
+        // each cell reference in the text, A1 ($ or not) to absolute R1C1, or R1C1 to absolute or relative A1
         public object ConvertFormula(object Formula, XlReferenceStyle FromReferenceStyle, object ToReferenceStyle, object ToAbsolute)
         {
-            return Regex.Replace((string)Formula, @"R(\d+)C(\d+)", m => "$" + Letters(int.Parse(m.Groups[2].Value)) + "$" + m.Groups[1].Value);
+            if (FromReferenceStyle == XlReferenceStyle.xlA1)
+            {
+                return Regex.Replace((string)Formula, @"\$?([A-Z]+)\$?(\d+)", m => "R" + m.Groups[2].Value + "C" + Number(m.Groups[1].Value));
+            }
+            string dollar = (XlReferenceType)ToAbsolute == XlReferenceType.xlAbsolute ? "$" : "";
+            return Regex.Replace((string)Formula, @"R(\d+)C(\d+)", m => dollar + Letters(int.Parse(m.Groups[2].Value)) + dollar + m.Groups[1].Value);
         }
 
         internal static string Letters(int column)
@@ -93,7 +99,12 @@ namespace Microsoft.Office.Interop.Excel
         private Range Cell(string a1)
         {
             Match m = Regex.Match(a1, @"^\$?([A-Z]+)\$?(\d+)$");
-            return new Range(this, int.Parse(m.Groups[2].Value), m.Groups[1].Value.Aggregate(0, (n, c) => n * 26 + c - 'A' + 1), 1, 1);
+            return new Range(this, int.Parse(m.Groups[2].Value), Number(m.Groups[1].Value), 1, 1);
+        }
+
+        private static int Number(string letters)
+        {
+            return letters.Aggregate(0, (n, c) => n * 26 + c - 'A' + 1);
         }
 
         private Range Span(Range a, Range b)
