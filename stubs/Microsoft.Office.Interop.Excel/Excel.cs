@@ -226,6 +226,7 @@ namespace Microsoft.Office.Interop.Excel
     public class Border
     {
         private readonly _Application app;
+        private static readonly int[] Unset = { (int)XlLineStyle.xlLineStyleNone, (int)XlBorderWeight.xlThin };
         private readonly List<(int, int, int)> edges = new List<(int, int, int)>();
 
         internal Border(_Application app, Range range, XlBordersIndex Index)
@@ -254,7 +255,7 @@ namespace Microsoft.Office.Interop.Excel
 
         private int Get(int part)
         {
-            return app.Edges.TryGetValue(edges[0], out int[] edge) ? edge[part] : new[] { (int)XlLineStyle.xlLineStyleNone, (int)XlBorderWeight.xlThin }[part];
+            return app.Edges.TryGetValue(edges[0], out int[] edge) ? edge[part] : Unset[part];
         }
 
         private void Set(int part, object value)
@@ -263,7 +264,7 @@ namespace Microsoft.Office.Interop.Excel
             {
                 if (!app.Edges.TryGetValue(key, out int[] edge))
                 {
-                    app.Edges[key] = edge = new[] { (int)XlLineStyle.xlLineStyleNone, (int)XlBorderWeight.xlThin };
+                    app.Edges[key] = edge = (int[])Unset.Clone();
                 }
                 edge[part] = Convert.ToInt32(value);
             }
