@@ -86,7 +86,7 @@ namespace RuleLinesRepairVB
                     count++;
                     if (count % 1000 == 0)
                         if (ESC中断())
-                            return "";
+                            return null;
 
                     {
                         Microsoft.Office.Interop.Excel.Range withVar = (Microsoft.Office.Interop.Excel.Range)xlApp.Cells[i, j];
@@ -118,7 +118,7 @@ namespace RuleLinesRepairVB
                     count++;
                     if (count % 1000 == 0)
                         if (ESC中断())
-                            return "";
+                            return null;
 
                     {
                         Microsoft.Office.Interop.Excel.Range withVar = (Microsoft.Office.Interop.Excel.Range)xlApp.Cells[i, j];
@@ -151,7 +151,7 @@ namespace RuleLinesRepairVB
                     count++;
                     if (count % 1000 == 0)
                         if (ESC中断())
-                            return "";
+                            return null;
 
                     {
                         Microsoft.Office.Interop.Excel.Range withVar = (Microsoft.Office.Interop.Excel.Range)xlApp.Cells[i, j];
@@ -184,7 +184,7 @@ namespace RuleLinesRepairVB
                     count++;
                     if (count % 1000 == 0)
                         if (ESC中断())
-                            return "";
+                            return null;
 
                     {
                         Microsoft.Office.Interop.Excel.Range withVar = (Microsoft.Office.Interop.Excel.Range)xlApp.Cells[i, j];

@@ -1,5 +1,5 @@
-// Plays Excel's part for the add-in: draws a table whose lines have gaps, selects it,
-// starts the repair as Excel would, and prints the table's lines before and after.
+// Plays Excel's part for the add-in: opens a workbook, draws a table whose lines have gaps, selects it,
+// starts the repair as Excel would, prints the table's lines before and after, and quits Excel.
 using System;
 using Microsoft.Office.Interop.Excel;
 
@@ -10,26 +10,34 @@ namespace RepairDemo
         public static void Main()
         {
             Microsoft.Office.Interop.Excel.Application xlApp = new Microsoft.Office.Interop.Excel.Application();
-            Line(xlApp, "B2", XlBordersIndex.xlEdgeTop, XlLineStyle.xlContinuous, XlBorderWeight.xlMedium);
-            Line(xlApp, "D2:E2", XlBordersIndex.xlEdgeTop, XlLineStyle.xlContinuous, XlBorderWeight.xlMedium);
-            Line(xlApp, "B3:C3", XlBordersIndex.xlEdgeTop, XlLineStyle.xlDouble, XlBorderWeight.xlThick);
-            Line(xlApp, "D4:E4", XlBordersIndex.xlEdgeTop, XlLineStyle.xlContinuous, XlBorderWeight.xlThin);
-            Line(xlApp, "B5", XlBordersIndex.xlEdgeTop, XlLineStyle.xlDash, XlBorderWeight.xlThin);
-            Line(xlApp, "D5", XlBordersIndex.xlEdgeTop, XlLineStyle.xlContinuous, XlBorderWeight.xlThin);
-            Line(xlApp, "B5:E5", XlBordersIndex.xlEdgeBottom, XlLineStyle.xlContinuous, XlBorderWeight.xlMedium);
-            Line(xlApp, "B2:B3", XlBordersIndex.xlEdgeLeft, XlLineStyle.xlContinuous, XlBorderWeight.xlMedium);
-            Line(xlApp, "B5", XlBordersIndex.xlEdgeLeft, XlLineStyle.xlContinuous, XlBorderWeight.xlMedium);
-            Line(xlApp, "C2", XlBordersIndex.xlEdgeLeft, XlLineStyle.xlContinuous, XlBorderWeight.xlThin);
-            Line(xlApp, "C4:C5", XlBordersIndex.xlEdgeLeft, XlLineStyle.xlContinuous, XlBorderWeight.xlThin);
-            Line(xlApp, "E4:E5", XlBordersIndex.xlEdgeLeft, XlLineStyle.xlDash, XlBorderWeight.xlThin);
-            Line(xlApp, "E2:E5", XlBordersIndex.xlEdgeRight, XlLineStyle.xlContinuous, XlBorderWeight.xlMedium);
-            xlApp.get_Range("A1:G7").Select();
+            try
+            {
+                xlApp.Workbooks.Add();
+                Line(xlApp, "B2", XlBordersIndex.xlEdgeTop, XlLineStyle.xlContinuous, XlBorderWeight.xlMedium);
+                Line(xlApp, "D2:E2", XlBordersIndex.xlEdgeTop, XlLineStyle.xlContinuous, XlBorderWeight.xlMedium);
+                Line(xlApp, "B3:C3", XlBordersIndex.xlEdgeTop, XlLineStyle.xlDouble, XlBorderWeight.xlThick);
+                Line(xlApp, "D4:E4", XlBordersIndex.xlEdgeTop, XlLineStyle.xlContinuous, XlBorderWeight.xlThin);
+                Line(xlApp, "B5", XlBordersIndex.xlEdgeTop, XlLineStyle.xlDash, XlBorderWeight.xlThin);
+                Line(xlApp, "D5", XlBordersIndex.xlEdgeTop, XlLineStyle.xlContinuous, XlBorderWeight.xlThin);
+                Line(xlApp, "B5:E5", XlBordersIndex.xlEdgeBottom, XlLineStyle.xlContinuous, XlBorderWeight.xlMedium);
+                Line(xlApp, "B2:B3", XlBordersIndex.xlEdgeLeft, XlLineStyle.xlContinuous, XlBorderWeight.xlMedium);
+                Line(xlApp, "B5", XlBordersIndex.xlEdgeLeft, XlLineStyle.xlContinuous, XlBorderWeight.xlMedium);
+                Line(xlApp, "C2", XlBordersIndex.xlEdgeLeft, XlLineStyle.xlContinuous, XlBorderWeight.xlThin);
+                Line(xlApp, "C4:C5", XlBordersIndex.xlEdgeLeft, XlLineStyle.xlContinuous, XlBorderWeight.xlThin);
+                Line(xlApp, "E4:E5", XlBordersIndex.xlEdgeLeft, XlLineStyle.xlDash, XlBorderWeight.xlThin);
+                Line(xlApp, "E2:E5", XlBordersIndex.xlEdgeRight, XlLineStyle.xlContinuous, XlBorderWeight.xlMedium);
+                xlApp.get_Range("A1:G7").Select();
 
-            Console.WriteLine("Before (A1:G7 selected):");
-            Print(xlApp);
-            RuleLinesRepairVB.ThisAddIn.罫線修復(xlApp);
-            Console.WriteLine("After:");
-            Print(xlApp);
+                Console.WriteLine("Before (A1:G7 selected):");
+                Print(xlApp);
+                RuleLinesRepairVB.ThisAddIn.罫線修復(xlApp);
+                Console.WriteLine("After:");
+                Print(xlApp);
+            }
+            finally
+            {
+                xlApp.Quit();
+            }
         }
 
         private static void Line(Microsoft.Office.Interop.Excel.Application xlApp, string a1, XlBordersIndex index, XlLineStyle style, XlBorderWeight weight)

@@ -22,6 +22,7 @@ namespace RuleLinesRepairVB
             for (iSCT = 0; iSCT <= s.iEnd; iSCT++)
             {
                 string oneRangeA1 = P12_実質罫線領域を取り出す(s.eachRangeA1[iSCT], s.C_ROW_MAX, s.C_COL_MAX);
+                if (oneRangeA1 == null) break;
                 if (oneRangeA1 == "")
                 {
                     continue;

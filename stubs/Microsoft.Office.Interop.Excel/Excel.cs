@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 
 namespace Microsoft.Office.Interop.Excel
@@ -27,11 +28,12 @@ namespace Microsoft.Office.Interop.Excel
     {
         // (0, row, column) is the top edge of that cell, (1, row, column) its left edge; each holds { LineStyle, Weight }
         internal readonly Dictionary<(int, int, int), int[]> Edges = new Dictionary<(int, int, int), int[]>();
+        private readonly Range cells;
 
+        // as Excel started from code: no workbook open, so no sheet and no cell until Workbooks.Add
         public _Application()
         {
-            ActiveSheet = new Worksheet(this);
-            Cells = new Range(this, 1, 1, 1048576, 16384);
+            cells = new Range(this, 1, 1, 1048576, 16384);
         }
 
         public Application Application => (Application)this;
@@ -40,8 +42,9 @@ namespace Microsoft.Office.Interop.Excel
         public bool DisplayStatusBar { get; set; } = true;
         public object StatusBar { get; set; } = false;
         public object Selection { get; internal set; }
-        public object ActiveSheet { get; }
-        public Range Cells { get; }
+        public object ActiveSheet { get; internal set; }
+        public Workbooks Workbooks => new Workbooks(this);
+        public Range Cells => ActiveSheet != null ? cells : throw new COMException("No workbook is open.", unchecked((int)0x800A03EC));
         public Range Rows => Cells.Rows;
         public Range Columns => Cells.Columns;
 
@@ -53,6 +56,11 @@ namespace Microsoft.Office.Interop.Excel
                 System.Threading.Thread.Sleep(left);
             }
             return true;
+        }
+
+        // Excel ends; nothing runs behind the stand-in, so nothing is left running
+        public void Quit()
+        {
         }
 
         // an A1 text ("$B$2:$D$5", "B2", areas joined by ","), or the range that spans two cells
@@ -99,7 +107,7 @@ namespace Microsoft.Office.Interop.Excel
         private Range Cell(string a1)
         {
             Match m = Regex.Match(a1, @"^\$?([A-Z]+)\$?(\d+)$");
-            return new Range(this, int.Parse(m.Groups[2].Value), Number(m.Groups[1].Value), 1, 1);
+            return (Range)Cells[int.Parse(m.Groups[2].Value), Number(m.Groups[1].Value)];
         }
 
         private static int Number(string letters)
@@ -114,6 +122,24 @@ namespace Microsoft.Office.Interop.Excel
             int bottom = Math.Max(a.Row + a.rows, b.Row + b.rows);
             int right = Math.Max(a.Column + a.columns, b.Column + b.columns);
             return new Range(this, top, left, bottom - top, right - left);
+        }
+    }
+
+    // Add opens a workbook whose blank sheet becomes the active one: the stand-in keeps the active sheet alone
+    public class Workbooks
+    {
+        private readonly _Application app;
+
+        internal Workbooks(_Application app)
+        {
+            this.app = app;
+        }
+
+        public void Add(object Template = null)
+        {
+            app.Edges.Clear();
+            app.Selection = null;
+            app.ActiveSheet = new Worksheet(app);
         }
     }
 

@@ -17,6 +17,12 @@ namespace RuleLinesRepairVB.Tests
         private const XlBordersIndex Left = XlBordersIndex.xlEdgeLeft;
         private readonly Microsoft.Office.Interop.Excel.Application xlApp = new Microsoft.Office.Interop.Excel.Application();
 
+        // Excel hands in its Application with a workbook open
+        public P12_罫線修復Tests()
+        {
+            xlApp.Workbooks.Add();
+        }
+
         [Fact]
         public void 二つの範囲の罫線が最初の線の種類と太さで途切れなく修復される()
         {
