@@ -125,7 +125,7 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    // Add opens a workbook whose blank sheet becomes the active one: the stand-in keeps the active sheet alone
+    // Add opens the workbook that holds the one sheet the stand-in keeps
     public class Workbooks
     {
         private readonly _Application app;
@@ -135,10 +135,8 @@ namespace Microsoft.Office.Interop.Excel
             this.app = app;
         }
 
-        public void Add(object Template = null)
+        public void Add()
         {
-            app.Edges.Clear();
-            app.Selection = null;
             app.ActiveSheet = new Worksheet(app);
         }
     }
