@@ -68,11 +68,11 @@ namespace RuleLinesRepairVB
                 System.Diagnostics.Debug.WriteLine(Microsoft.VisualBasic.Conversion.Str(i) + "/" + Microsoft.VisualBasic.Conversion.Str(C_ROW_MAX));
                 if (i > C_ROW_MAX) break;
 
-                Microsoft.Office.Interop.Excel.Range withVar = (Microsoft.Office.Interop.Excel.Range)xlApp.Cells[i, col左];
-                eLineStyle = (XlLineStyle)withVar.Borders[XlBordersIndex.xlEdgeLeft].LineStyle;
+                Microsoft.Office.Interop.Excel.Range cell = (Microsoft.Office.Interop.Excel.Range)xlApp.Cells[i, col左];
+                eLineStyle = (XlLineStyle)cell.Borders[XlBordersIndex.xlEdgeLeft].LineStyle;
                 if (eLineStyle != XlLineStyle.xlLineStyleNone)
                 {
-                    eLineWeight = (XlBorderWeight)withVar.Borders[XlBordersIndex.xlEdgeLeft].Weight;
+                    eLineWeight = (XlBorderWeight)cell.Borders[XlBordersIndex.xlEdgeLeft].Weight;
                     break;
                 }
             }
@@ -100,11 +100,11 @@ namespace RuleLinesRepairVB
                 if (i > C_COL_MAX) break;
                 System.Diagnostics.Debug.WriteLine(Microsoft.VisualBasic.Conversion.Str(i) + "/" + Microsoft.VisualBasic.Conversion.Str(C_COL_MAX));
                 System.Diagnostics.Debug.WriteLine(Microsoft.VisualBasic.Conversion.Str(row上) + "/" + Microsoft.VisualBasic.Conversion.Str(C_ROW_MAX));
-                Microsoft.Office.Interop.Excel.Range withVar = (Microsoft.Office.Interop.Excel.Range)xlApp.Cells[row上, i];
-                eLineStyle = (XlLineStyle)withVar.Borders[XlBordersIndex.xlEdgeTop].LineStyle;
+                Microsoft.Office.Interop.Excel.Range cell = (Microsoft.Office.Interop.Excel.Range)xlApp.Cells[row上, i];
+                eLineStyle = (XlLineStyle)cell.Borders[XlBordersIndex.xlEdgeTop].LineStyle;
                 if (eLineStyle != XlLineStyle.xlLineStyleNone)
                 {
-                    eLineWeight = (XlBorderWeight)withVar.Borders[XlBordersIndex.xlEdgeTop].Weight;
+                    eLineWeight = (XlBorderWeight)cell.Borders[XlBordersIndex.xlEdgeTop].Weight;
                     break;
                 }
             }

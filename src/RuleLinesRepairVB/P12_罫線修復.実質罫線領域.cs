@@ -51,10 +51,10 @@ namespace RuleLinesRepairVB
             int iCol左 = -1;
             int iRow下 = -1;
             int iCol右 = -1;
-            XlLineStyle eLStyle;
-            XlLineStyle eLStyle2;
-            XlLineStyle eLStyle3;
-            XlLineStyle eLStyle4;
+            XlLineStyle eLStyle左;
+            XlLineStyle eLStyle上;
+            XlLineStyle eLStyle右;
+            XlLineStyle eLStyle下;
             Microsoft.Office.Interop.Excel.Range Rng;
             int count = 0;
             string s;
@@ -71,8 +71,8 @@ namespace RuleLinesRepairVB
 
             int iMax = (row長 + 1) * (col長 + 1) * 4;
 
-            eLStyle = XlLineStyle.xlLineStyleNone;
-            eLStyle2 = XlLineStyle.xlLineStyleNone;
+            eLStyle左 = XlLineStyle.xlLineStyleNone;
+            eLStyle上 = XlLineStyle.xlLineStyleNone;
 
             for (j = col左; j <= col右; j++)
             {
@@ -88,12 +88,10 @@ namespace RuleLinesRepairVB
                         if (ESC中断())
                             return null;
 
-                    {
-                        Microsoft.Office.Interop.Excel.Range withVar = (Microsoft.Office.Interop.Excel.Range)xlApp.Cells[i, j];
-                        eLStyle = (XlLineStyle)withVar.Borders[XlBordersIndex.xlEdgeLeft].LineStyle;
-                        eLStyle2 = (XlLineStyle)withVar.Borders[XlBordersIndex.xlEdgeTop].LineStyle;
-                    }
-                    if (eLStyle != XlLineStyle.xlLineStyleNone | eLStyle2 != XlLineStyle.xlLineStyleNone)
+                    Microsoft.Office.Interop.Excel.Range cell = (Microsoft.Office.Interop.Excel.Range)xlApp.Cells[i, j];
+                    eLStyle左 = (XlLineStyle)cell.Borders[XlBordersIndex.xlEdgeLeft].LineStyle;
+                    eLStyle上 = (XlLineStyle)cell.Borders[XlBordersIndex.xlEdgeTop].LineStyle;
+                    if (eLStyle左 != XlLineStyle.xlLineStyleNone | eLStyle上 != XlLineStyle.xlLineStyleNone)
                     {
                         iCol左 = j;
                         goto exit_for2;
@@ -103,8 +101,8 @@ namespace RuleLinesRepairVB
 
         exit_for2:
 
-            eLStyle3 = XlLineStyle.xlLineStyleNone;
-            eLStyle2 = XlLineStyle.xlLineStyleNone;
+            eLStyle右 = XlLineStyle.xlLineStyleNone;
+            eLStyle上 = XlLineStyle.xlLineStyleNone;
 
             for (j = col右; j >= col左; j--)
             {
@@ -120,12 +118,10 @@ namespace RuleLinesRepairVB
                         if (ESC中断())
                             return null;
 
-                    {
-                        Microsoft.Office.Interop.Excel.Range withVar = (Microsoft.Office.Interop.Excel.Range)xlApp.Cells[i, j];
-                        eLStyle3 = (XlLineStyle)withVar.Borders[XlBordersIndex.xlEdgeRight].LineStyle;
-                        eLStyle2 = (XlLineStyle)withVar.Borders[XlBordersIndex.xlEdgeTop].LineStyle;
-                    }
-                    if (eLStyle3 != XlLineStyle.xlLineStyleNone | eLStyle2 != XlLineStyle.xlLineStyleNone)
+                    Microsoft.Office.Interop.Excel.Range cell = (Microsoft.Office.Interop.Excel.Range)xlApp.Cells[i, j];
+                    eLStyle右 = (XlLineStyle)cell.Borders[XlBordersIndex.xlEdgeRight].LineStyle;
+                    eLStyle上 = (XlLineStyle)cell.Borders[XlBordersIndex.xlEdgeTop].LineStyle;
+                    if (eLStyle右 != XlLineStyle.xlLineStyleNone | eLStyle上 != XlLineStyle.xlLineStyleNone)
                     {
                         iCol右 = j;
                         goto exit_for3;
@@ -136,8 +132,8 @@ namespace RuleLinesRepairVB
         exit_for3:
             ;
 
-            eLStyle2 = XlLineStyle.xlLineStyleNone;
-            eLStyle = XlLineStyle.xlLineStyleNone;
+            eLStyle上 = XlLineStyle.xlLineStyleNone;
+            eLStyle左 = XlLineStyle.xlLineStyleNone;
 
             for (i = row上; i <= row下; i++)
             {
@@ -153,12 +149,10 @@ namespace RuleLinesRepairVB
                         if (ESC中断())
                             return null;
 
-                    {
-                        Microsoft.Office.Interop.Excel.Range withVar = (Microsoft.Office.Interop.Excel.Range)xlApp.Cells[i, j];
-                        eLStyle2 = (XlLineStyle)withVar.Borders[XlBordersIndex.xlEdgeTop].LineStyle;
-                        eLStyle = (XlLineStyle)withVar.Borders[XlBordersIndex.xlEdgeLeft].LineStyle;
-                    }
-                    if (eLStyle2 != XlLineStyle.xlLineStyleNone | eLStyle != XlLineStyle.xlLineStyleNone)
+                    Microsoft.Office.Interop.Excel.Range cell = (Microsoft.Office.Interop.Excel.Range)xlApp.Cells[i, j];
+                    eLStyle上 = (XlLineStyle)cell.Borders[XlBordersIndex.xlEdgeTop].LineStyle;
+                    eLStyle左 = (XlLineStyle)cell.Borders[XlBordersIndex.xlEdgeLeft].LineStyle;
+                    if (eLStyle上 != XlLineStyle.xlLineStyleNone | eLStyle左 != XlLineStyle.xlLineStyleNone)
                     {
                         iRow上 = i;
                         goto exit_for4;
@@ -169,8 +163,8 @@ namespace RuleLinesRepairVB
         exit_for4:
             ;
 
-            eLStyle4 = XlLineStyle.xlLineStyleNone;
-            eLStyle = XlLineStyle.xlLineStyleNone;
+            eLStyle下 = XlLineStyle.xlLineStyleNone;
+            eLStyle左 = XlLineStyle.xlLineStyleNone;
 
             for (i = row下; i >= row上; i--)
             {
@@ -186,12 +180,10 @@ namespace RuleLinesRepairVB
                         if (ESC中断())
                             return null;
 
-                    {
-                        Microsoft.Office.Interop.Excel.Range withVar = (Microsoft.Office.Interop.Excel.Range)xlApp.Cells[i, j];
-                        eLStyle4 = (XlLineStyle)withVar.Borders[XlBordersIndex.xlEdgeBottom].LineStyle;
-                        eLStyle = (XlLineStyle)withVar.Borders[XlBordersIndex.xlEdgeLeft].LineStyle;
-                    }
-                    if (eLStyle4 != XlLineStyle.xlLineStyleNone | eLStyle != XlLineStyle.xlLineStyleNone)
+                    Microsoft.Office.Interop.Excel.Range cell = (Microsoft.Office.Interop.Excel.Range)xlApp.Cells[i, j];
+                    eLStyle下 = (XlLineStyle)cell.Borders[XlBordersIndex.xlEdgeBottom].LineStyle;
+                    eLStyle左 = (XlLineStyle)cell.Borders[XlBordersIndex.xlEdgeLeft].LineStyle;
+                    if (eLStyle下 != XlLineStyle.xlLineStyleNone | eLStyle左 != XlLineStyle.xlLineStyleNone)
                     {
                         iRow下 = i;
                         goto exit_for5;
