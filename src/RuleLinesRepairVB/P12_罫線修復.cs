@@ -36,8 +36,6 @@ namespace RuleLinesRepairVB
                 下端 = 上端 + 長さ行 - 1;
                 右端 = 左端 + 長さ列 - 1;
 
-                int siz = 長さ列 + 1 + 長さ行 + 1;
-
                 for (i = 左端; i <= 右端 + 1; i++)
                 {
                     P11_縦線の修復(上端, i, 長さ行, s.C_ROW_MAX, s.C_COL_MAX);

@@ -60,7 +60,7 @@ namespace RuleLinesRepairVB
             string s;
             Microsoft.Office.Interop.Excel.Application xlApp = N03_変数定数宣言.MyExcel;
 
-            Rng = (xlApp.get_Range(oneRangeA1));
+            Rng = xlApp.get_Range(oneRangeA1);
 
             int row上 = Rng.Row;
             int col左 = Rng.Column;
@@ -68,8 +68,6 @@ namespace RuleLinesRepairVB
             int col長 = Rng.Columns.Count;
             int row下 = row上 + row長 - 1;
             int col右 = col左 + col長 - 1;
-
-            int iMax = (row長 + 1) * (col長 + 1) * 4;
 
             eLStyle左 = XlLineStyle.xlLineStyleNone;
             eLStyle上 = XlLineStyle.xlLineStyleNone;
@@ -130,7 +128,6 @@ namespace RuleLinesRepairVB
             }
 
         exit_for3:
-            ;
 
             eLStyle上 = XlLineStyle.xlLineStyleNone;
             eLStyle左 = XlLineStyle.xlLineStyleNone;
@@ -161,7 +158,6 @@ namespace RuleLinesRepairVB
             }
 
         exit_for4:
-            ;
 
             eLStyle下 = XlLineStyle.xlLineStyleNone;
             eLStyle左 = XlLineStyle.xlLineStyleNone;
@@ -203,9 +199,8 @@ namespace RuleLinesRepairVB
                 return "";
             s = "R" + Microsoft.VisualBasic.CompilerServices.Conversions.ToString(iRow上) + "C" + Microsoft.VisualBasic.CompilerServices.Conversions.ToString(iCol左) + 
                 ":R" + Microsoft.VisualBasic.CompilerServices.Conversions.ToString(iRow下) + "C" + Microsoft.VisualBasic.CompilerServices.Conversions.ToString(iCol右);
-            oneRangeA1 = CL7_R1C1_to_A1の相互変換.P01_R1C1_to_A1(s);
 
-            return oneRangeA1;
+            return CL7_R1C1_to_A1の相互変換.P01_R1C1_to_A1(s);
         }
     }
 }
