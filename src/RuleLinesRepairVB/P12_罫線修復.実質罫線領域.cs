@@ -197,8 +197,7 @@ namespace RuleLinesRepairVB
                 return "";
             else if (iCol右 == -1)
                 return "";
-            s = "R" + Microsoft.VisualBasic.CompilerServices.Conversions.ToString(iRow上) + "C" + Microsoft.VisualBasic.CompilerServices.Conversions.ToString(iCol左) + 
-                ":R" + Microsoft.VisualBasic.CompilerServices.Conversions.ToString(iRow下) + "C" + Microsoft.VisualBasic.CompilerServices.Conversions.ToString(iCol右);
+            s = "R" + iRow上 + "C" + iCol左 + ":R" + iRow下 + "C" + iCol右;
 
             return CL7_R1C1_to_A1の相互変換.P01_R1C1_to_A1(s);
         }

@@ -1,4 +1,4 @@
-// A stand-in for the two members of the VB runtime (Microsoft.VisualBasic.dll) that the add-in calls:
+// A stand-in for the one member of the VB runtime (Microsoft.VisualBasic.dll) that the add-in calls:
 // Debian's Mono doesn't ship that assembly, and the NuGet package's builds don't run here.
 namespace Microsoft.VisualBasic
 {
@@ -9,17 +9,6 @@ namespace Microsoft.VisualBasic
         {
             string s = System.Convert.ToString(Number, System.Globalization.CultureInfo.InvariantCulture);
             return System.Convert.ToDouble(Number) < 0 ? s : " " + s;
-        }
-    }
-}
-
-namespace Microsoft.VisualBasic.CompilerServices
-{
-    public sealed class Conversions
-    {
-        public static string ToString(int Value)
-        {
-            return Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 }
